@@ -8,30 +8,41 @@ using Daldarix.Lightbaking.Optix.cx;
 
 internal partial class Module1
 {
+    [DllImport("optix_baker")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     internal unsafe static extern void* AllocateMemory(ulong p0);
 
+    [DllImport("optix_baker")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     internal unsafe static extern void delete(void* p0, ulong p1);
 
+    [DllImport("optix_baker")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
     internal static extern bool IsEnabled();
 
+    [DllImport("optix_baker")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     internal unsafe static extern OptixBaker* CreateOptixBaker(OptixBaker* p0, [MarshalAs(UnmanagedType.U1)] bool p1, ulong p2, float3* p3, ulong p4, Int3Value* p5, ulong p6, ILogReporter* p7);
 
+    [DllImport("optix_baker")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     internal unsafe static extern void BakeProbes(OptixBaker* p0, [MarshalAs(UnmanagedType.U1)] bool p1, ulong p2, float3* p3, float3* p4, ulong p5, float* p6, float* p7, IProgressReporter* p8, ILogReporter* p9);
 
+    [DllImport("optix_baker")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     internal unsafe static extern void BakeShFloat9Probes(OptixBaker* p0, [MarshalAs(UnmanagedType.U1)] bool p1, ulong p2, float3* p3, float3* p4, ulong p5, shFloat9* p6, shFloat9* p7, IProgressReporter* p8, ILogReporter* p9);
+
+    [DllImport("optix_baker")]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    internal unsafe static extern void DestructOptixBaker(OptixBaker* p0);
 
     /// <summary>
     /// Returns true only when the resource was copied into native memory; on any exception outBytes

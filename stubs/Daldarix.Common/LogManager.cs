@@ -17,17 +17,11 @@ namespace Daldarix.Common.Base.Diagnostics
     {
         public static ILog GetLogger(Type type)
         {
-            return new Log(type);
+            return new Log();
         }
 
         private sealed class Log : ILog
         {
-            private readonly Type _type;
-
-            public Log(Type type)
-            {
-                _type = type;
-            }
         }
     }
 }

@@ -11,12 +11,12 @@ internal partial class Module1
     [DllImport("optix_baker")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal unsafe static extern void* AllocateMemory(ulong p0);
+    internal unsafe static extern void* AllocateMemory(ulong size);
 
     [DllImport("optix_baker")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal unsafe static extern void delete(void* p0, ulong p1);
+    internal unsafe static extern void delete(void* pointer, ulong size);
 
     [DllImport("optix_baker")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -42,7 +42,7 @@ internal partial class Module1
     [DllImport("optix_baker")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal unsafe static extern void DestructOptixBaker(OptixBaker* p0);
+    internal unsafe static extern void DestructOptixBaker(OptixBaker* baker);
 
     /// <summary>
     /// Returns true only when the resource was copied into native memory; on any exception outBytes
@@ -51,23 +51,23 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool loadManagedResource(byte** outBytes, sbyte* resourceFilename)
     {
-        byte[] r;
-        byte* t;
-        MemoryStream x;
+        byte[] resourceBytes;
+        byte* nativeBytes;
+        MemoryStream memoryStream;
         try
         {
             // A missing resource gives a null stream, so CopyTo throws and the method returns
             // false.
-            Stream by = Assembly.GetExecutingAssembly().GetManifestResourceStream(new string(resourceFilename));
-            x = new MemoryStream();
-            by.CopyTo(x);
-            r = x.ToArray();
+            Stream resourceStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(new string(resourceFilename));
+            memoryStream = new MemoryStream();
+            resourceStream.CopyTo(memoryStream);
+            resourceBytes = memoryStream.ToArray();
             // The native buffer holds exactly the resource length, e.g. a 4096-byte resource gets
             // 4096 bytes, with no terminator added.
-            t = (byte*)AllocateMemory((ulong)r.Length);
-            *outBytes = t;
-            IntPtr @as = new IntPtr(t);
-            Marshal.Copy(r, 0, @as, r.Length);
+            nativeBytes = (byte*)AllocateMemory((ulong)resourceBytes.Length);
+            *outBytes = nativeBytes;
+            IntPtr destination = new IntPtr(nativeBytes);
+            Marshal.Copy(resourceBytes, 0, destination, resourceBytes.Length);
             return true;
         }
         catch (Exception)
@@ -78,17 +78,17 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Destroys the baker and, only when bit 0 of A_0 is set, also frees its 96-byte block; with
+    /// Destroys the baker and, only when bit 0 of deleteFlags is set, also frees its 96-byte block; with
     /// the bit clear the memory stays with the caller. The same pointer is returned either way.
     /// </summary>
-    internal unsafe static void* DestroyOptixBaker(OptixBaker* r, uint A_0)
+    internal unsafe static void* DestroyOptixBaker(OptixBaker* baker, uint deleteFlags)
     {
         // Runs the destructor before any release, since the object must not be used after delete.
-        DestructOptixBaker(r);
-        if ((A_0 & 1u) != 0)
+        DestructOptixBaker(baker);
+        if ((deleteFlags & 1u) != 0)
         {
-            delete(r, 96uL);
+            delete(baker, 96uL);
         }
-        return r;
+        return baker;
     }
 }

@@ -42,10 +42,10 @@ namespace Daldarix.Lightbaking.Optix.cx
         }
 
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose(bool A_0)
+        protected virtual void Dispose(bool disposing)
         {
             // Both paths free the same native handle, since no managed members need releasing.
-            if (A_0)
+            if (disposing)
             {
                 InternalFinalizer();
             }

@@ -66,8 +66,7 @@ internal partial class Module1
             // 4096 bytes, with no terminator added.
             nativeBytes = (byte*)AllocateMemory((ulong)resourceBytes.Length);
             *outBytes = nativeBytes;
-            IntPtr destination = new IntPtr(nativeBytes);
-            Marshal.Copy(resourceBytes, 0, destination, resourceBytes.Length);
+            Marshal.Copy(resourceBytes, 0, new IntPtr(nativeBytes), resourceBytes.Length);
             return true;
         }
         catch (Exception)

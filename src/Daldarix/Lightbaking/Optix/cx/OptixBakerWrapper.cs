@@ -1,5 +1,4 @@
 using System;
-using System.Security.Permissions;
 using Daldarix.Common.Base.Diagnostics;
 using Daldarix.Common.Interfaces;
 
@@ -35,7 +34,7 @@ namespace Daldarix.Lightbaking.Optix.cx
             {
                 // The native destructor must run before its memory is returned.
                 Module1.DestructOptixBaker(handle);
-                Module1.delete((void*)handle, 96ul);
+                Module1.delete(handle, 96ul);
             }
 
             _optixBaker = null;
